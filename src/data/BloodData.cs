@@ -1,0 +1,8 @@
+namespace data
+{
+	// 血統のデータ
+	public class BloodData
+	{
+		public string name_;
+	}
+}
