@@ -46,8 +46,8 @@ namespace form
 						if (formResearch != null)
 						{
 							formResearch.waitArg_ = 1;
+							formResearch.untilActiveHide_ = false;
 						}
-						formResearch.untilActiveHide_ = false;
 						formBack.Draw(g);
 						if (formResearch != null)
 						{
