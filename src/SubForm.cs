@@ -9,8 +9,6 @@ namespace form
 	using main;
 	using surface;
 	using Graphics = bririlin.unity.ui.Graphics;
-	using JMath = java.lang.JMath;
-	using JString = java.lang.JString;
 	using Vector = java.util.Vector;
 	using AbilityData = data.AbilityData;
 	using AppData = main.AppData;
@@ -1227,7 +1225,7 @@ namespace form
 								g.SetColor(Graphics.GetColorOfRGB(TYPE_NEWGAME, 100, 200));
 								if (tbl0 != -1)
 									g.DrawString(LF("10,,+1"),
-										JString.ValueOf(effInit[tbl0]), dx2 + 28 - 2, y1, 4);
+										Convert.ToString(effInit[tbl0]), dx2 + 28 - 2, y1, 4);
 								if (tbl1 != -1)
 									g.DrawString(LF("10,,+1"),
 										MyFormBase.YEN("\\", effInit[tbl1]), dretBox[WNDRET_BOX_RIGHT] - 10, y1, 4);
@@ -1240,7 +1238,7 @@ namespace form
 								g.SetColor(Graphics.GetColorOfRGB(TYPE_NEWGAME, 100, 200));
 								if (tbl0 != -1)
 									g.DrawString(LF("10,,+1"),
-										JString.ValueOf(effBonus[tbl0]), dx2 + 28 - 2, y1, 4);
+										Convert.ToString(effBonus[tbl0]), dx2 + 28 - 2, y1, 4);
 								if (tbl1 != -1)
 									g.DrawString(LF("10,,+1"),
 										MyFormBase.YEN("\\", effBonus[tbl1]), dretBox[WNDRET_BOX_RIGHT] - 10, y1, 4);
@@ -1253,7 +1251,7 @@ namespace form
 								g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 								if (tbl0 != -1)
 									g.DrawString(LF("10,,+1"),
-										JString.ValueOf(effUse[tbl0]), dx2 + 28 - 2, y1, 4);
+										Convert.ToString(effUse[tbl0]), dx2 + 28 - 2, y1, 4);
 								if (tbl1 != -1)
 									g.DrawString(LF("10,,+1"),
 										MyFormBase.YEN("\\", effUse[tbl1]), dretBox[WNDRET_BOX_RIGHT] - 10, y1, 4);
@@ -1373,7 +1371,7 @@ namespace form
 											HorseData.STATUSNAME_OMIT[ix], x123[0] + 20, y1);
 										dx2 = x123[0] + 20 + 24;
 										int d1 = x123[1] - dx2;
-										int absNum = JMath.Abs(num0);
+										int absNum = Math.Abs(num0);
 										int padx = 10;
 										dx2 = dx2 + (d1 / 2) - ((absNum - 1) * padx / 2);
 										for (int k = 0; k < absNum; k++)
