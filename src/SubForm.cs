@@ -103,7 +103,7 @@ namespace form
 				{
 					apdat_.DrawWindow(g, 210, 110, 0, "メッセージ");
 					apdat_.DrawBox(g, 26, 90, 213, 148);
-					TextLayout.Draw(g, text_, 26, 105, 187, 32, Graphics.GetColorOfRGB(37, 35, TYPE_MATE_MARE),
+					TextLayout.Draw(g, text_, 26, 105, 187, 32, Graphics.GetColorOfRGB(37, 35, 53),
 						6, 34);
 					if (type_ != 11 || saveState_ == 2)
 					{
@@ -117,7 +117,7 @@ namespace form
 							}
 						}
 						maxW += 2f;
-						int btnDx = TYPE_POWERUP_FACIITEM;
+						int btnDx = 65;
 						for (int i = 0; i < selectButtons_.Length; i++)
 						{
 							int bx = (120 - ((selectButtons_.Length - 1) * btnDx / 2)) + i * btnDx;
@@ -126,7 +126,7 @@ namespace form
 								g.SetColor(Graphics.GetColorOfRGB(255, 157, 187));
 								g.FillRect(bx - (maxW / 2f) - 5 - 4, 153, maxW + 10f + 8f, 16);
 							}
-							g.SetColor(Graphics.GetColorOfRGB(37, 35, TYPE_MATE_MARE));
+							g.SetColor(Graphics.GetColorOfRGB(37, 35, 53));
 							g.DrawString(selectButtons_[i], bx, 155, 2);
 							if (selectButtons_.Length == 1)
 							{
@@ -160,7 +160,7 @@ namespace form
 							}
 						}
 
-						int x0 = TYPE_UPKEEP;
+						int x0 = 71;
 						if (view_.GetGameWidth() > 240)
 						{
 							x0 += 5;
@@ -266,7 +266,7 @@ namespace form
 								g.SetColor(Graphics.GetColorOfRGB(255, 255, 255));
 								TextLayout.Draw(LF("10"), g, ablilityData.name_
 									+ " " + apdat_.save_.ints[43] * 100
-									/ apdat_.save_.ints[TYPE_HORSEBUYLIST] + "%", x0 + 4, dy, w0 - 8, 12
+									/ apdat_.save_.ints[44] + "%", x0 + 4, dy, w0 - 8, 12
 									, g.GetColor(), 0, 34);
 								dy += 20;
 							}
@@ -307,7 +307,7 @@ namespace form
 								}
 							}
 						}
-						int numTrainer = apdat_.stockFarm_.modelTable_[TYPE_HORSE_COMMAND].Size() * 2;
+						int numTrainer = apdat_.stockFarm_.modelTable_[128].Size() * 2;
 						int numGuest = apdat_.GetInsideCustomers();
 
 						apdat_.DrawNumImage(g, 104, numTrain, x1 + 39 * ratio, barY + 8, 0, 4);
@@ -382,7 +382,7 @@ namespace form
 						humanChara = apdat_.characters_[humanCharaIndex_];
 					}
 					apdat_.DrawWindow(g, 204, 132, 0, "会話ウィンドウ");
-					apdat_.DrawBox(g, 26, TYPE_NEW_BLOOD, 213, 158);
+					apdat_.DrawBox(g, 26, 84, 213, 158);
 					apdat_.resCom_.seb[3].Draw(g, 166, 157, apdat_.resCom_.img, -1);
 					textLay_.Draw(g, 36, 90);
 					if (textLay_.IsEnd())
@@ -436,22 +436,22 @@ namespace form
 						return;
 					}
 					apdat_.DrawWindow(g, 200, 170, 0, "イベント");
-					apdat_.DrawBox(g, 26, TYPE_MATE_MARE, 212, 199);
+					apdat_.DrawBox(g, 26, 53, 212, 199);
 					int eventId = eventIds_[page_];
-					int ey = TYPE_BIRTH_FOAL;
+					int ey = 57;
 					resEvents_[eventId].seb[0].DrawFrame(g, 29, ey + 2, resEvents_[eventId].img, frame2_, -1);
 					resEvents_[eventId].seb[2].Draw(g, 29, ey + 2, resEvents_[eventId].img, -1);
 					frame2_ = (frame2_ + 1) % resEvents_[eventId].seb[0].GetMaxFrame();
 					frame_++;
 					int clipH = frame_ * 3;
-					if (clipH >= TYPE_FACILITY_SELECT)
+					if (clipH >= 49)
 					{
-						clipH = TYPE_FACILITY_SELECT;
+						clipH = 49;
 					}
 					g.SetClip(28, ey + 90, 182, clipH);
-					TextLayout.Draw(g, eventTexts_[page_], 28, ey + 90, 182, 44, Graphics.GetColorOfRGB(37, 35, TYPE_MATE_MARE), 4, 34);
+					TextLayout.Draw(g, eventTexts_[page_], 28, ey + 90, 182, 44, Graphics.GetColorOfRGB(37, 35, 53), 4, 34);
 					g.SetClip(30, ey + 2 + 1, 178, 79);
-					int pitch = TYPE_MATE_MARE;
+					int pitch = 53;
 					if (eventId == 0 || eventId == 1)
 					{
 						int[] jumps;
@@ -477,7 +477,7 @@ namespace form
 									jump = jumps[jumps.Length - 1];
 								}
 							}
-							resEvents_[eventId].seb[1].DrawFrame(g, 120 - pitch + i * pitch, ey + TYPE_ENTRY_LIST + jump, resEvents_[eventId].img, i, -1);
+							resEvents_[eventId].seb[1].DrawFrame(g, 120 - pitch + i * pitch, ey + 66 + jump, resEvents_[eventId].img, i, -1);
 							eventAnim_[i]++;
 						}
 					}
@@ -505,9 +505,9 @@ namespace form
 						title = "新しい技能";
 					}
 					apdat_.DrawWindow(g, 200, 170, 0, title);
-					apdat_.DrawBox(g, 26, TYPE_MATE_MARE, 212, 199);
+					apdat_.DrawBox(g, 26, 53, 212, 199);
 					int eventId = eventIds_[page_];
-					int ey = TYPE_BIRTH_FOAL;
+					int ey = 57;
 					resEvents_[eventId].seb[0].DrawFrame(g, 29, ey + 2, resEvents_[eventId].img, 0, -1);
 					g.SetClip(30, ey + 2 + 1, 178, 79);
 					if (list1_[0] == 0)
@@ -543,7 +543,7 @@ namespace form
 						if (anim[ANIM_DIR] == 0)
 						{
 							anim[ANIM_X] += anim[ANIM_SPEED];
-							if (anim[ANIM_TURN] == 0 && prevX < TYPE_NEWGAME && TYPE_NEWGAME <= anim[ANIM_X])
+							if (anim[ANIM_TURN] == 0 && prevX < 60 && 60 <= anim[ANIM_X])
 							{
 								anim[ANIM_TURN] = 1;
 							}
@@ -575,15 +575,15 @@ namespace form
 								motion = 7;
 							}
 						}
-						apdat_.DrawHorse(g, 120 + anim[ANIM_X], ey + TYPE_HORSE_ABILITY + offsetY, horse_, 0, apdat_.GetHorseFrame(0, loopCount, motion));
-						apdat_.DrawHorse(g, 120 + anim[ANIM_X], ey + TYPE_HORSE_ABILITY + offsetY, horse_, part, apdat_.GetHorseFrame(part, loopCount, motion));
+						apdat_.DrawHorse(g, 120 + anim[ANIM_X], ey + 70 + offsetY, horse_, 0, apdat_.GetHorseFrame(0, loopCount, motion));
+						apdat_.DrawHorse(g, 120 + anim[ANIM_X], ey + 70 + offsetY, horse_, part, apdat_.GetHorseFrame(part, loopCount, motion));
 					}
 					if (list1_[0] == 1)
 					{
 						resEvents_[eventId].DrawSeb(g, 120, ey + 42, 3);
 						HorseData horse = (HorseData)apdat_.horseData_.ElementAt(0);
 						int hx = 115;
-						int hy = ey + TYPE_HORSE_ABILITY;
+						int hy = ey + 70;
 						int headFrame = apdat_.GetHorseFrame(9, loopCounter_, 1);
 						int headX = hx + 2;
 						int headY = hy - 12;
@@ -599,14 +599,14 @@ namespace form
 						int iconY = headY + 2 + iconDy;
 						apdat_.DrawAbilityIcon(g, iconX - 17, iconY - 19, apdat_.abilityData_[list1_[1]], false);
 						g.ClearClip();
-						resEvents_[eventId].DrawSeb(g, 60, ey + TYPE_RESEARCH_PETIGREE, 4, loopCounter_ % resEvents_[eventId].seb[4].GetMaxFrame());
-						resEvents_[eventId].DrawSeb(g, 180, ey + TYPE_RESEARCH_PETIGREE, 5, loopCounter_ % resEvents_[eventId].seb[5].GetMaxFrame());
+						resEvents_[eventId].DrawSeb(g, 60, ey + 50, 4, loopCounter_ % resEvents_[eventId].seb[4].GetMaxFrame());
+						resEvents_[eventId].DrawSeb(g, 180, ey + 50, 5, loopCounter_ % resEvents_[eventId].seb[5].GetMaxFrame());
 					}
 					frame_++;
 					int clipH = frame_ * 3;
-					if (clipH >= TYPE_FACILITY_SELECT)
+					if (clipH >= 49)
 					{
-						clipH = TYPE_FACILITY_SELECT;
+						clipH = 49;
 					}
 					if (list1_[0] == 0)
 					{
@@ -622,7 +622,7 @@ namespace form
 					{
 						message = LT("新しい技能<br>『<co=3c64c8><0></co>』が<br>使用可能になりました!!", apdat_.abilityData_[list1_[1]].name_);
 					}
-					TextLayout.Draw(g, message, 28, ey + 90, 182, 44, Graphics.GetColorOfRGB(37, 35, TYPE_MATE_MARE), 4, 34);
+					TextLayout.Draw(g, message, 28, ey + 90, 182, 44, Graphics.GetColorOfRGB(37, 35, 53), 4, 34);
 					g.ClearClip();
 					if (frame_ >= 17)
 					{
@@ -637,22 +637,22 @@ namespace form
 					int x1 = dret[WNDRET_BOX_LEFT] + 10;
 					int y1 = dret[WNDRET_BOX_TOP] + 10;
 					int lineH = 24;
-					int vx0 = x1 + TYPE_POWERUP_FACIITEM;
+					int vx0 = x1 + 65;
 					int vx1 = dret[WNDRET_BOX_RIGHT] - 15;
 					for (int i = 0; i < CONFIG_NAMES.Length; i++)
 					{
 						int nameW = 36;
 						if (i == CONFIG_BGM || i == CONFIG_SE)
 						{
-							nameW = TYPE_MATE_MARE;
+							nameW = 53;
 						}
 						else if (i == CONFIG_ORIENTATION)
 						{
-							nameW = TYPE_TRAINER_SELECT;
+							nameW = 47;
 						}
 						else if (i == CONFIG_FRAMESKIP)
 						{
-							nameW = TYPE_MATE_MARE;
+							nameW = 53;
 						}
 						if (select_ == i)
 						{
@@ -682,8 +682,8 @@ namespace form
 							g.DrawString(value, vx0 - 12, y1, 4);
 							GameView.AddTouch(g, 21, tx, y1 - 6, vx0 + 20 - tx, lineH, 131072 | i, TouchOption.Create().ExtendValues(65552));
 							GameView.AddTouch(g, 20, vx1 - 20, y1 - 6, 240, lineH, 131072 | i, TouchOption.Create().ExtendValues(65554));
-							GameView.AddTouch(g, 19, vx0 + 25, y1 - 6, vx1 - vx0 - TYPE_CANDIDACY_VOTE, lineH, CONFIG_VALUES[i],
-								TouchOption.Drag(g.GetOriginX() + vx0 + 25, g.GetOriginY(), vx1 - vx0 - TYPE_CANDIDACY_VOTE, 0, 6, 0).Flag(4).ExtendValues(131072 | i));
+							GameView.AddTouch(g, 19, vx0 + 25, y1 - 6, vx1 - vx0 - 48, lineH, CONFIG_VALUES[i],
+								TouchOption.Drag(g.GetOriginX() + vx0 + 25, g.GetOriginY(), vx1 - vx0 - 48, 0, 6, 0).Flag(4).ExtendValues(131072 | i));
 						}
 						else
 						{
@@ -708,7 +708,7 @@ namespace form
 								}
 								if (selected)
 								{
-									int selW = TYPE_TRAINER_SELECT;
+									int selW = 47;
 									if (CONFIG_VALUE_NAMES[i].Length == 3)
 									{
 										selW = 24;
@@ -803,9 +803,9 @@ namespace form
 						widen = 40;
 					}
 					apdat_.DrawWindow(g, 180 + widen, 180, 0, "遊び方 " + (page_ + 1) + "/" + apdat_.manualTexts_.Length);
-					GameView.AddTouch(g, 1, TYPE_HORSEBUYLIST - frame_ % 20 / 5 - widen / 2, 37, apdat_.resCom_.seb[5], 3, 16);
+					GameView.AddTouch(g, 1, 44 - frame_ % 20 / 5 - widen / 2, 37, apdat_.resCom_.seb[5], 3, 16);
 					GameView.AddTouch(g, 1, 193 + frame_ % 20 / 5 + widen / 2, 37, apdat_.resCom_.seb[5], 1, 18);
-					apdat_.DrawBox(g, 37 - widen / 2, TYPE_MATE_START, 203 + widen / 2, 202);
+					apdat_.DrawBox(g, 37 - widen / 2, 51, 203 + widen / 2, 202);
 					if (page_ == apdat_.manualTexts_.Length - 1)
 					{
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
@@ -818,7 +818,7 @@ namespace form
 					}
 					else
 					{
-						textLay_.Draw(g, TYPE_TRAINER_SELECT - widen / 2, 70);
+						textLay_.Draw(g, 47 - widen / 2, 70);
 					}
 					GameView.AddTouch(2, TouchOption.Create(2));
 				}
@@ -841,7 +841,7 @@ namespace form
 					int x3 = dret[WNDRET_BOX_RIGHT] - 10;
 					int cy = GetBoxHeaderY(dret[WNDRET_BOX_TOP]);
 					g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-					g.DrawString(LT("ｸﾘｱﾎﾟｲﾝﾄの計算") + " " + ((char)(TYPE_POWERUP_FACIITEM + page_)), 120, cy, 2);
+					g.DrawString(LT("ｸﾘｱﾎﾟｲﾝﾄの計算") + " " + ((char)('A' + page_)), 120, cy, 2);
 
 					cy = dret[WNDRET_BOX_TOP] + 10;
 					int dy = 16;
@@ -860,13 +860,13 @@ namespace form
 							g.DrawString(edItems_[i], 120, GetBoxFooterY(dret[WNDRET_BOX_BOTTOM]), 2);
 							break;
 						}
-						g.SetColor(Graphics.GetColorOfRGB(TYPE_NEWGAME, 100, 200));
+						g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 						g.DrawString(edItems_[i], x2, cy + numLine * dy);
 						if (POINT_LINES[i] == 2)
 						{
 							numLine++;
 						}
-						g.SetColor(Graphics.GetColorOfRGB(0, 0, TYPE_NEWGAME));
+						g.SetColor(Graphics.GetColorOfRGB(0, 0, 60));
 						g.DrawString(LT("= + <0>P", AppData.CommaSeparate(edEffectPoints_[i])), x3, cy + numLine * dy, 4);
 						numLine++;
 					}
@@ -886,7 +886,7 @@ namespace form
 						// 建築メニュー
 						int width = 164, height = 187;
 						int steps = 3;
-						int mx = 120 - width / 2 - TYPE_HORSE_COMMAND;
+						int mx = 120 - width / 2 - 128;
 						int my = 4;
 
 						frame_++;
@@ -895,32 +895,32 @@ namespace form
 							frame_ = steps;
 						}
 
-						int fx = mx + TYPE_HORSE_COMMAND;
+						int fx = mx + 128;
 						int fy = my + 24;
 						int openStep = frame_;
 						g.SetColor(0, 0, 0);
 						g.DrawRect(fx - 1, fy - 1, (width + 4) * openStep / steps, (height - 1 + 2) * openStep / steps);
-						g.SetColor(203, 135, TYPE_FACILITY_SELECT);
+						g.SetColor(203, 135, 49);
 						g.DrawRect(fx, fy, (width + 2) * openStep / steps, (height - 1) * openStep / steps);
 						g.SetColor(209, 164, 10);
 						g.DrawRect(fx, fy, (width + 2) * openStep / steps - 1, (height - 1) * openStep / steps - 1);
 
 						// カテゴリのタブ
-						int tabW = TYPE_MATE_MARE_LIST;
+						int tabW = 54;
 						string[] tabNames = new string[] { "環境", "調教", "お店" };
 						int[] tabCategories = new int[] { 0, 1, 2 };
 						for (int i = 0; i < tabNames.Length; i++)
 						{
 							int scale = 1000 * frame_ / steps;
-							int tx = mx + TYPE_POWERUP_FACIEXEC + tabW * i;
-							int[] rect = apdat_.DrawSeb((Graphics)null, tx, my + 20 + 6, apdat_.resCom_.seb[TYPE_HORSE_ABILITY], apdat_.resCom_.img, i != buildCategory_ ? 0 : 1, scale, scale);
+							int tx = mx + 133 + tabW * i;
+							int[] rect = apdat_.DrawSeb((Graphics)null, tx, my + 20 + 6, apdat_.resCom_.seb[70], apdat_.resCom_.img, i != buildCategory_ ? 0 : 1, scale, scale);
 							if (i == 2)
 							{
 								rect[2] += 5;
 							}
 							g.SetColor(231, 206, 87);
 							g.FillRect(rect[0] - 1, rect[1] - 1, rect[2] + 2, rect[3] + 2);
-							apdat_.DrawSeb(g, tx, my + 20 + 6, apdat_.resCom_.seb[TYPE_HORSE_ABILITY], apdat_.resCom_.img, i != buildCategory_ ? 0 : 1, scale, scale);
+							apdat_.DrawSeb(g, tx, my + 20 + 6, apdat_.resCom_.seb[70], apdat_.resCom_.img, i != buildCategory_ ? 0 : 1, scale, scale);
 							if (i == buildCategory_)
 							{
 								g.SetColor(0, 0, 0);
@@ -953,8 +953,8 @@ namespace form
 						}
 
 						// 施設の一覧
-						int cellW = TYPE_CUSTOMER_INFO;
-						int cellH = TYPE_MATE_MARE;
+						int cellW = 75;
+						int cellH = 53;
 						for (int i = 0; i < 6; i++)
 						{
 							int col = i % 2;
@@ -963,9 +963,9 @@ namespace form
 							int frameBase = row != 2 ? 2 : 4;
 							int index = scrollValue_ * 2 + i;
 							int cellFrame = frameBase + (select_ != index ? 0 : 1);
-							int cx = mx + TYPE_HORSE_RECOVER + cellW * col - 2;
-							int cy = my + TYPE_FACILITY_SELECT + cellH * row - 3;
-							int[] rect = apdat_.DrawSeb((Graphics)null, cx, cy, apdat_.resCom_.seb[TYPE_HORSE_ABILITY], apdat_.resCom_.img, cellFrame, scale, scale);
+							int cx = mx + 135 + cellW * col - 2;
+							int cy = my + 49 + cellH * row - 3;
+							int[] rect = apdat_.DrawSeb((Graphics)null, cx, cy, apdat_.resCom_.seb[70], apdat_.resCom_.img, cellFrame, scale, scale);
 							if (col == 0)
 							{
 								rect[0]--;
@@ -981,16 +981,16 @@ namespace form
 							}
 							g.SetColor(231, 206, 87);
 							g.FillRect(rect[0] - 1, rect[1] - 1, rect[2] + 2, rect[3] + 2);
-							apdat_.DrawSeb(g, cx, cy, apdat_.resCom_.seb[TYPE_HORSE_ABILITY], apdat_.resCom_.img, cellFrame, scale, scale);
-							GameView.AddTouch(g, 11, mx + TYPE_POWERUP_FACIEXEC + cellW * col, my + TYPE_HORSE_SALE + cellH * row,
+							apdat_.DrawSeb(g, cx, cy, apdat_.resCom_.seb[70], apdat_.resCom_.img, cellFrame, scale, scale);
+							GameView.AddTouch(g, 11, mx + 133 + cellW * col, my + 46 + cellH * row,
 								(cellW + 1) * frame_ / 3, (cellH + 2) * frame_ / steps, 131072 | index,
 								TouchOption.Create(16).Margin(col != 0 ? 0 : 10, 0, 0, 0));
 							if (index < buildList_[buildCategory_].Length)
 							{
-								g.SetClip(mx + TYPE_HORSE_RECOVER + cellW * col, my + TYPE_FACILITY_SELECT + cellH * row - 1,
+								g.SetClip(mx + 135 + cellW * col, my + 49 + cellH * row - 1,
 									(cellW - 5) * frame_ / steps, (cellH - 4) * frame_ / steps);
-								int px = mx + TYPE_HORSE_RECOVER + cellW * col + (cellW - TYPE_NEWGAME) / 2 - 2;
-								int py = my + TYPE_FACILITY_SELECT + cellH * row + TYPE_HORSEBUYLIST - 2 - 25;
+								int px = mx + 135 + cellW * col + (cellW - 60) / 2 - 2;
+								int py = my + 49 + cellH * row + 44 - 2 - 25;
 								int[] entry = buildList_[buildCategory_][index];
 								if (entry[0] == -1)
 								{
@@ -1010,12 +1010,12 @@ namespace form
 									apdat_.DrawChipModel(g, model, modelX, modelY + model.viewOffset_, false, model.frame_, true, (Character)null, (Human)null, loopCounter_);
 									if (apdat_.chipModels_[model.id_].new_)
 									{
-										apdat_.resCom_.DrawSeb(g, mx + TYPE_HORSE_RECOVER + cellW * col + 2, my + TYPE_FACILITY_SELECT + cellH * row + 3, 16);
+										apdat_.resCom_.DrawSeb(g, mx + 135 + cellW * col + 2, my + 49 + cellH * row + 3, 16);
 									}
 									if (model.Check(512))
 									{
-										px = mx + TYPE_HORSE_RECOVER + cellW * col + (cellW - 5);
-										py = my + (TYPE_FACILITY_SELECT + cellH * row);
+										px = mx + 135 + cellW * col + (cellW - 5);
+										py = my + (49 + cellH * row);
 										apdat_.DrawNumImage(g, 20, ":" + entry[0], px - 2, py + 3, 2, 4);
 									}
 								}
@@ -1025,18 +1025,18 @@ namespace form
 
 						for (int i = 0; i < 3; i++)
 						{
-							int tx = mx + TYPE_POWERUP_FACIEXEC + tabW * i;
-							GameView.AddTouch(g, 3, tx, my + 20 + 6, TYPE_MATE_MARE, 20, 327680 | i, TouchOption.Create().Margin(0, 0, 30, 0));
+							int tx = mx + 133 + tabW * i;
+							GameView.AddTouch(g, 3, tx, my + 20 + 6, 53, 20, 327680 | i, TouchOption.Create().Margin(0, 0, 30, 0));
 						}
-						GameView.AddTouch(g, 14, mx + TYPE_HORSE_COMMAND + width - 6 + 1, my + TYPE_HORSE_SALE + 1, 3, 163, 262144,
+						GameView.AddTouch(g, 14, mx + 128 + width - 6 + 1, my + 46 + 1, 3, 163, 262144,
 							TouchOption.Create(new int[] { (buildList_[buildCategory_].Length + 1) / 2, 3, 131072 }));
 						// 左右矢印
-						GameView.AddTouch(g, 18, mx + TYPE_HORSE_COMMAND + 10 - loopCounter_ % 20 / 5 - 5, my + 31 + 4, apdat_.resCom_.seb[5],
+						GameView.AddTouch(g, 18, mx + 128 + 10 - loopCounter_ % 20 / 5 - 5, my + 31 + 4, apdat_.resCom_.seb[5],
 							3, 16,
-							TouchOption.Create().Margin(TYPE_CANDIDACY_VOTE, 5, 20, 5));
-						GameView.AddTouch(g, 18, mx + TYPE_HORSE_COMMAND + width - 10 + loopCounter_ % 20 / 5, my + 31 + 4, apdat_.resCom_.seb[5],
+							TouchOption.Create().Margin(48, 5, 20, 5));
+						GameView.AddTouch(g, 18, mx + 128 + width - 10 + loopCounter_ % 20 / 5, my + 31 + 4, apdat_.resCom_.seb[5],
 							1, 18,
-							TouchOption.Create().Margin(5, TYPE_CANDIDACY_VOTE, 20, 5));
+							TouchOption.Create().Margin(5, 48, 20, 5));
 
 						int x2 = view_.GetSideSoftWidth();
 						int x3 = x2 + view_.GetGameWidth() - view_.GetSideSoftWidth() * 2;
@@ -1081,7 +1081,7 @@ namespace form
 						// 選択中の項目を枠で囲む
 						int subSelectX = ((select_ - scrollValue_ * 2) % 2);
 						int subSelectY = ((select_ - scrollValue_ * 2) / 2);
-						apdat_.resCom_.seb[0].Draw(g, mx + 135 + cellW * subSelectX, TYPE_RESEARCH_PETIGREE + cellH * subSelectY - 2, apdat_.resCom_.img, -1);
+						apdat_.resCom_.seb[0].Draw(g, mx + 135 + cellW * subSelectX, 50 + cellH * subSelectY - 2, apdat_.resCom_.img, -1);
 					}
 					else if (type_ == 28 || type_ == TYPE_FACILITY_SELECT)
 					{
@@ -1141,7 +1141,7 @@ namespace form
 							g.DrawString(txt,
 								dretBox[WNDRET_BOX_LEFT] + (140 - dretBox[WNDRET_BOX_LEFT]) / 2, y1, 2);
 
-							g.SetColor(Graphics.GetColorOfRGB(TYPE_NEWGAME, 100, 200));
+							g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 							g.DrawString(LF("10,,+1"), "維持費", 130, y1);
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 							g.DrawString(LF("10,,+1"), model1.upkeep_ != 0 ? MyFormBase.YEN(model1.upkeep_) : "--", dretBox[WNDRET_BOX_RIGHT], y1, 4);
@@ -1184,11 +1184,11 @@ namespace form
 							bool useEffect = (model1.CheckUse()
 								&& model1.CheckEnableSpec());
 
-							int ex2 = x1 + TYPE_HORSE_ABILITY;
+							int ex2 = x1 + 70;
 							y1 = dretBox[WNDRET_BOX_TOP] + 10;
 							if (model1.specTable_[1] == -1)
 							{
-								ex2 += TYPE_MATE_MALE;
+								ex2 += 52;
 							}
 							int attractive = effUse[0];
 
@@ -1197,17 +1197,17 @@ namespace form
 								y1 += 8;
 								dx2 = ex2 + 34;
 								int drw = dretBox[WNDRET_BOX_RIGHT] - 10 - (ex2 - 2) + 5;
-								int res2 = TYPE_FACILITY_SELECT;
+								int res2 = 49;
 								g.SetColor(Graphics.GetColorOfRGB(206, 187, 153));
 								g.DrawRect(ex2 - 5, y1 + 12 + 1, drw - 1 + 2, 16);
 								g.DrawRect(ex2 - 5, y1 + 12 + 1 + 16, drw - 1 + 2, 16);
 								g.DrawRect(ex2 + 32, y1 - 3, 31, res2 - 1);
-								g.DrawRect(ex2 + 32 + 31, y1 - 3, drw - TYPE_HORSE_ACCIDENT, res2 - 1);
+								g.DrawRect(ex2 + 32 + 31, y1 - 3, drw - 62, res2 - 1);
 
 								int tbl0 = model1.specTable_[0];
 								int tbl1 = model1.specTable_[1];
 								// 基礎，ボーナス，トータルを表示する
-								g.SetColor(Graphics.GetColorOfRGB(TYPE_NEWGAME, 100, 200));
+								g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 								if (tbl0 != -1)
 									g.DrawString(LF("10,,+1"),
 										ChipModel.SPECNAMES[tbl0],
@@ -1218,11 +1218,11 @@ namespace form
 										dx2 + 28 + (dretBox[WNDRET_BOX_RIGHT] - 10 - (dx2 + 28)) / 2 + 2, y1, 2);
 
 								y1 += 16;
-								g.SetColor(Graphics.GetColorOfRGB(TYPE_NEWGAME, 100, 200));
+								g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 								g.DrawString(LF("10,,+1"),
 									"基本", ex2, y1,
 									17);
-								g.SetColor(Graphics.GetColorOfRGB(TYPE_NEWGAME, 100, 200));
+								g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 								if (tbl0 != -1)
 									g.DrawString(LF("10,,+1"),
 										Convert.ToString(effInit[tbl0]), dx2 + 28 - 2, y1, 4);
@@ -1231,11 +1231,11 @@ namespace form
 										MyFormBase.YEN("\\", effInit[tbl1]), dretBox[WNDRET_BOX_RIGHT] - 10, y1, 4);
 								y1 += 16;
 
-								g.SetColor(Graphics.GetColorOfRGB(TYPE_NEWGAME, 100, 200));
+								g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 								g.DrawString(LF("10,,+1"),
 									"ﾎﾞｰﾅｽ", ex2, y1,
 									17);
-								g.SetColor(Graphics.GetColorOfRGB(TYPE_NEWGAME, 100, 200));
+								g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 								if (tbl0 != -1)
 									g.DrawString(LF("10,,+1"),
 										Convert.ToString(effBonus[tbl0]), dx2 + 28 - 2, y1, 4);
@@ -1244,7 +1244,7 @@ namespace form
 										MyFormBase.YEN("\\", effBonus[tbl1]), dretBox[WNDRET_BOX_RIGHT] - 10, y1, 4);
 								y1 += 20;
 
-								g.SetColor(Graphics.GetColorOfRGB(TYPE_NEWGAME, 100, 200));
+								g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 								g.DrawString(LF("10,,+1"),
 									"合計", ex2, y1,
 									17);
@@ -1256,7 +1256,7 @@ namespace form
 									g.DrawString(LF("10,,+1"),
 										MyFormBase.YEN("\\", effUse[tbl1]), dretBox[WNDRET_BOX_RIGHT] - 10, y1, 4);
 
-								g.SetColor(Graphics.GetColorOfRGB(TYPE_NEWGAME, 100, 200));
+								g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 								g.DrawString(LF("10,,+1"),
 									ChipModel.SPECNAMES[0],
 									dretBox[WNDRET_BOX_LEFT] + 10, y1, 17);
@@ -1277,12 +1277,12 @@ namespace form
 							int clipX = dretBox[WNDRET_BOX_LEFT] + 2;
 							int clipY = dretBox[WNDRET_BOX_TOP] + 2;
 							int clipW = ex2 - 5 - 2 - clipX;
-							int clipH = TYPE_NEWGAME;
+							int clipH = 60;
 							if (!useEffect)
 							{
 								clipX = dretBox[WNDRET_BOX_LEFT];
 								clipW = dretBox[WNDRET_BOX_WIDTH];
-								clipH = TYPE_NEWGAME;
+								clipH = 60;
 								if (!model1.specEnables_[0])
 								{
 									clipH += 16;
@@ -1303,8 +1303,8 @@ namespace form
 							dy = dretBox[WNDRET_BOX_BOTTOM] - 38 - 3;
 							if (model1.specEnables_[0] && !useEffect)
 							{
-								dy = dretBox[WNDRET_BOX_BOTTOM] - TYPE_MATE_MARE;
-								g.SetColor(Graphics.GetColorOfRGB(TYPE_NEWGAME, 100, 200));
+								dy = dretBox[WNDRET_BOX_BOTTOM] - 53;
+								g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 								g.DrawString(LF("10,,+1"), ChipModel.SPECNAMES[0], 115, dy, 4);
 								apdat_.DrawNumImage(g, 88, ":", effUse[0], "", 125, dy, 0);
 							}
@@ -1325,14 +1325,14 @@ namespace form
 							{
 								if (model1.Check(1048576))
 								{
-									g.SetColor(TYPE_NEWGAME, 100, 200);
+									g.SetColor(60, 100, 200);
 									if (model1.getType_ == 0)
 									{
 										g.DrawString(LF("10,,+1"), "見学者の評価もあがりやすい", 120, explainY + 20, 2);
 									}
 									else
 									{
-										apdat_.resCom_.DrawSeb(g, dretBox[WNDRET_BOX_LEFT] + 10, explainY + 20 - 3, TYPE_CHARALIST, 0);
+										apdat_.resCom_.DrawSeb(g, dretBox[WNDRET_BOX_LEFT] + 10, explainY + 20 - 3, 56, 0);
 										g.DrawString(LF("10,,+1"), LT("<0>も入手可能", "馬メダル"), 130, explainY + 20, 2);
 									}
 								}
@@ -1347,7 +1347,7 @@ namespace form
 							if (advanced)
 							{
 								y1 = dretBox[WNDRET_BOX_BOTTOM] - 18;
-								g.SetColor(TYPE_NEWGAME, 100, 200);
+								g.SetColor(60, 100, 200);
 								g.DrawString(LF("10,,+1"), "影響", dretBox[WNDRET_BOX_LEFT] + 10, y1);
 								int dsel = 2;
 								for (int j = 0; j < dsel; j++)
@@ -1365,8 +1365,8 @@ namespace form
 									if (ix != -1)
 									{
 										int icon = HorseData.GetStatusIcon(ix);
-										apdat_.resCom_.DrawSeb(g, x123[0], y1 - 2, TYPE_BUYHORSE_BLOOD, icon);
-										g.SetColor(TYPE_NEWGAME, 100, 200);
+										apdat_.resCom_.DrawSeb(g, x123[0], y1 - 2, 55, icon);
+										g.SetColor(60, 100, 200);
 										g.DrawString(LF("10,,+1"),
 											HorseData.STATUSNAME_OMIT[ix], x123[0] + 20, y1);
 										dx2 = x123[0] + 20 + 24;
@@ -1410,7 +1410,7 @@ namespace form
 								for (int i = 0; i < apdat_.itemData_.Length; i++)
 								{
 									ItemData io = apdat_.itemData_[i];
-									if (io.Check(TYPE_HORSE_COMMAND) && io.stock_ > 0)
+									if (io.Check(128) && io.stock_ > 0)
 									{
 										canSpecialSell = true;
 									}
@@ -1447,7 +1447,7 @@ namespace form
 									int[] set = (int[])viewList.ElementAt(i);
 									GameView.AddTouch(g, 27,
 										set[1] - 25, set[2] - 40,
-										30, TYPE_RESEARCH_PETIGREE, set[0]);
+										30, 50, set[0]);
 								}
 							}
 							g.ClearClip();
@@ -1471,11 +1471,11 @@ namespace form
 								dx2++;
 								dy++;
 							}
-							apdat_.resCom_.DrawSeb(g, dx2, dy + loopCounter_ / 8 % 2, TYPE_NEW_CUSTOMER);
+							apdat_.resCom_.DrawSeb(g, dx2, dy + loopCounter_ / 8 % 2, 58);
 
 							dx2 = listX + 10;
 							dy = dretBox[WNDRET_BOX_TOP] + 10;
-							g.SetColor(TYPE_NEWGAME, 100, 200);
+							g.SetColor(60, 100, 200);
 							g.DrawString(LF("10,,+1"), "管理中の馬", dx2, dy);
 							g.SetColor(153, 153, 153);
 							g.DrawLine(dx2 - 5, dy + 13, dx2 + 96, dy + 13, 1f);
@@ -1485,7 +1485,7 @@ namespace form
 							{
 								int ex0 = dx2 + 12 + 4;
 								int ew = dretBox[WNDRET_BOX_RIGHT] - 10 - ex0;
-								g.SetColor(TYPE_NEWGAME, 100, 200);
+								g.SetColor(60, 100, 200);
 								g.DrawString(LF("10,,+1"), i + 1 + ".", dx2, dy);
 								Human human = humans_[i];
 								bool sel = list2_[select_] == i * 2;
@@ -1518,7 +1518,7 @@ namespace form
 										int icon = HorseData.GetStatusIcon(ix);
 										if (icon != -1)
 										{
-											apdat_.resCom_.DrawSeb(g, x123[0], dy - 1, TYPE_BUYHORSE_BLOOD, icon);
+											apdat_.resCom_.DrawSeb(g, x123[0], dy - 1, 55, icon);
 										}
 										if (human != null)
 										{
@@ -1529,7 +1529,7 @@ namespace form
 											}
 											else
 											{
-												apdat_.DrawNumImage(g, TYPE_NEWGAME, human.horse_.GetStatus(ix), x123[1], dy + 1, 0, 4);
+												apdat_.DrawNumImage(g, 60, human.horse_.GetStatus(ix), x123[1], dy + 1, 0, 4);
 											}
 										}
 									}
@@ -1562,7 +1562,7 @@ namespace form
 									Graphics.GetColorOfRGB(30, 30, 30), 4, 34);
 							}
 							y1 = GetBoxFooterY(dretBox[WNDRET_BOX_BOTTOM]);
-							g.SetColor(TYPE_NEWGAME, 100, 200);
+							g.SetColor(60, 100, 200);
 							if (list1_[list2_[select_]] == -1)
 							{
 								g.DrawString("この厩舎は空いています", 120, y1, 2);
@@ -1590,12 +1590,12 @@ namespace form
 						int x1 = dret[WNDRET_BOX_LEFT] + 10;
 						int y1 = GetBoxHeaderY(dret[WNDRET_BOX_TOP]);
 						DrawScroll(g, dret, list1_.Length, 5, 0, 131072);
-						g.SetColor(Graphics.GetColorOfRGB(TYPE_NEWGAME, 100, 200));
+						g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 						g.DrawString("価格", dret[WNDRET_BOX_RIGHT] - 10, y1, 4);
-						g.DrawString("在庫", dret[WNDRET_BOX_RIGHT] - TYPE_RESEARCH_PETIGREE + 9, y1, 4);
+						g.DrawString("在庫", dret[WNDRET_BOX_RIGHT] - 50 + 9, y1, 4);
 						g.DrawString("合計", x1, y1, 17);
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-						g.DrawString(LT("<0>種類", list1_.Length), x1 + TYPE_POWERUP_FACIITEM, y1, 4);
+						g.DrawString(LT("<0>種類", list1_.Length), x1 + 65, y1, 4);
 						y1 = dret[WNDRET_BOX_TOP] + 7;
 						for (int i = scrollValue_; i < scrollValue_ + 5; i++)
 						{
@@ -1630,7 +1630,7 @@ namespace form
 								{
 									saleNum = 99;
 								}
-								apdat_.DrawNumImage(g, 23, saleNum, dret[WNDRET_BOX_RIGHT] - TYPE_RESEARCH_PETIGREE, y1 + 2, 0, 4);
+								apdat_.DrawNumImage(g, 23, saleNum, dret[WNDRET_BOX_RIGHT] - 50, y1 + 2, 0, 4);
 							}
 							if (select_ == i)
 							{
@@ -1662,7 +1662,7 @@ namespace form
 								Graphics.GetColorOfRGB(30, 30, 30), 4, 34);
 							if (!noStock)
 							{
-								g.SetColor(Graphics.GetColorOfRGB(TYPE_NEWGAME, 100, 200));
+								g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 								g.DrawString("所有数", 130, y1 + 16, 17);
 								int haveNum = item.stock_;
 								if (item.category_ == 2)
@@ -1674,7 +1674,7 @@ namespace form
 							}
 						}
 						y1 = GetBoxFooterY(dret[WNDRET_BOX_BOTTOM]);
-						g.SetColor(Graphics.GetColorOfRGB(TYPE_NEWGAME, 100, 200));
+						g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 						g.DrawString("タッチで購入します", 120, y1, 2);
 					}
 					else
