@@ -404,12 +404,11 @@ namespace form
 					g.SetColor(Graphics.GetColorOfRGB(7, 7, 7));
 					g.DrawString(talkName, 104, 166, 2);
 					int bodyDir = 2;
-					int loopCount = loopCounter_;
 					if (talkType_ == 0)
 					{
 						if (humanChara.talk_ == -1)
 						{
-							apdat_.DrawHuman(g, 186, 179, bodyDir, apdat_.GetBodyFrame(bodyDir, loopCount), humanChara.id_);
+							apdat_.DrawHuman(g, 186, 179, bodyDir, apdat_.GetBodyFrame(bodyDir, loopCounter_), humanChara.id_);
 						}
 						else
 						{
@@ -514,7 +513,6 @@ namespace form
 					{
 						horse_ = (HorseData)apdat_.horseData_.ElementAt(list1_[1]);
 						const int ANIM_X = 0, ANIM_SPEED = 1, ANIM_DIR = 2, ANIM_TURN = 3;
-						int loopCount = loopCounter_;
 						int part = 4;
 						int[] anim = list5_;
 						int speedMax = 3;
@@ -575,8 +573,8 @@ namespace form
 								motion = 7;
 							}
 						}
-						apdat_.DrawHorse(g, 120 + anim[ANIM_X], ey + 70 + offsetY, horse_, 0, apdat_.GetHorseFrame(0, loopCount, motion));
-						apdat_.DrawHorse(g, 120 + anim[ANIM_X], ey + 70 + offsetY, horse_, part, apdat_.GetHorseFrame(part, loopCount, motion));
+						apdat_.DrawHorse(g, 120 + anim[ANIM_X], ey + 70 + offsetY, horse_, 0, apdat_.GetHorseFrame(0, loopCounter_, motion));
+						apdat_.DrawHorse(g, 120 + anim[ANIM_X], ey + 70 + offsetY, horse_, part, apdat_.GetHorseFrame(part, loopCounter_, motion));
 					}
 					if (list1_[0] == 1)
 					{
@@ -913,7 +911,7 @@ namespace form
 						{
 							int scale = 1000 * frame_ / steps;
 							int tx = mx + 133 + tabW * i;
-							int[] rect = apdat_.DrawSeb((Graphics)null, tx, my + 20 + 6, apdat_.resCom_.seb[70], apdat_.resCom_.img, i != buildCategory_ ? 0 : 1, scale, scale);
+							int[] rect = apdat_.DrawSeb(null, tx, my + 20 + 6, apdat_.resCom_.seb[70], apdat_.resCom_.img, i != buildCategory_ ? 0 : 1, scale, scale);
 							if (i == 2)
 							{
 								rect[2] += 5;
@@ -965,7 +963,7 @@ namespace form
 							int cellFrame = frameBase + (select_ != index ? 0 : 1);
 							int cx = mx + 135 + cellW * col - 2;
 							int cy = my + 49 + cellH * row - 3;
-							int[] rect = apdat_.DrawSeb((Graphics)null, cx, cy, apdat_.resCom_.seb[70], apdat_.resCom_.img, cellFrame, scale, scale);
+							int[] rect = apdat_.DrawSeb(null, cx, cy, apdat_.resCom_.seb[70], apdat_.resCom_.img, cellFrame, scale, scale);
 							if (col == 0)
 							{
 								rect[0]--;
@@ -1007,7 +1005,7 @@ namespace form
 									int heightNum = model.GetHeightNum(model.frame_) - 1;
 									int modelX = px - (-widthNum + heightNum) * 30 / 2;
 									int modelY = py - (-widthNum - heightNum) * 15 / 4;
-									apdat_.DrawChipModel(g, model, modelX, modelY + model.viewOffset_, false, model.frame_, true, (Character)null, (Human)null, loopCounter_);
+									apdat_.DrawChipModel(g, model, modelX, modelY + model.viewOffset_, false, model.frame_, true, null, null, loopCounter_);
 									if (apdat_.chipModels_[model.id_].new_)
 									{
 										apdat_.resCom_.DrawSeb(g, mx + 135 + cellW * col + 2, my + 49 + cellH * row + 3, 16);
@@ -1116,7 +1114,6 @@ namespace form
 							, page_, pagesNum);
 						int x1 = dretBox[WNDRET_BOX_LEFT] + 10;
 						int y1 = GetBoxHeaderY(dretBox[WNDRET_BOX_TOP]);
-						y1 = GetBoxHeaderY(dretBox[WNDRET_BOX_TOP]);
 						int dx2 = dretBox[WNDRET_BOX_LEFT] + 10;
 						int dy = y1 + 10;
 						int tabType = tabs_[0];
@@ -1297,7 +1294,7 @@ namespace form
 							{
 								modelY += 10;
 							}
-							apdat_.DrawChipModel(g, model1, modelX, modelY, true, buildFrame_, true, (Character)null, humans_, mapchip_, loopCounter_);
+							apdat_.DrawChipModel(g, model1, modelX, modelY, true, buildFrame_, true, null, humans_, mapchip_, loopCounter_);
 							g.ClearClip();
 
 							dy = dretBox[WNDRET_BOX_BOTTOM] - 38 - 3;
@@ -1317,8 +1314,7 @@ namespace form
 								explainH = 12;
 								explainY -= 3;
 							}
-							string useExplain = model1.explain_;
-							TextLayout.Draw(g, useExplain, dretBox[WNDRET_BOX_LEFT] + 8, explainY,
+							TextLayout.Draw(g, model1.explain_, dretBox[WNDRET_BOX_LEFT] + 8, explainY,
 								dretBox[WNDRET_BOX_RIGHT] - dretBox[WNDRET_BOX_LEFT] - 16, explainH,
 								Graphics.GetColorOfRGB(30, 30, 30), 4, 34);
 							if (link_)
@@ -1439,7 +1435,7 @@ namespace form
 							int mx = ax1 + aw / 2 - 30
 								+ ((widthNum - heightNum) * 30 / 2) - 2;
 							int my2 = ay1 + ah - 29 + model1.viewOffset_;
-							Vector viewList = apdat_.DrawChipModel(g, model1, mx, my2, true, buildFrame_, true, (Character)null, humans_, mapchip_, loopCounter_);
+							Vector viewList = apdat_.DrawChipModel(g, model1, mx, my2, true, buildFrame_, true, null, humans_, mapchip_, loopCounter_);
 							if (viewList != null)
 							{
 								for (int i = 0; i < viewList.Size(); i++)
@@ -1554,10 +1550,9 @@ namespace form
 
 							int y12 = dretBox[WNDRET_BOX_BOTTOM] - 5 - 12 - 2;
 							int lineHeight2 = 12;
-							string useExplain2 = model1.explain_;
-							if (useExplain2 != null)
+							if (model1.explain_ != null)
 							{
-								TextLayout.Draw(g, useExplain2, dretBox[WNDRET_BOX_LEFT] + 8, y12,
+								TextLayout.Draw(g, model1.explain_, dretBox[WNDRET_BOX_LEFT] + 8, y12,
 									dretBox[WNDRET_BOX_RIGHT] - dretBox[WNDRET_BOX_LEFT] - 16, lineHeight2,
 									Graphics.GetColorOfRGB(30, 30, 30), 4, 34);
 							}
