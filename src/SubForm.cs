@@ -36,20 +36,20 @@ namespace form
 					if (formIndex > 0)
 					{
 						FormBase formBack = formMan_.GetForm(formIndex - 1);
-						SubForm formResearch = null;
+						SubForm subFormBack = null;
 						if (formBack.GetId() == 5)
 						{
-							formResearch = ((SubForm)formBack);
+							subFormBack = (SubForm)formBack;
 						}
-						if (formResearch != null)
+						if (subFormBack != null)
 						{
-							formResearch.waitArg_ = 1;
-							formResearch.untilActiveHide_ = false;
+							subFormBack.waitArg_ = 1;
+							subFormBack.untilActiveHide_ = false;
 						}
 						formBack.Draw(g);
-						if (formResearch != null)
+						if (subFormBack != null)
 						{
-							formResearch.waitArg_ = 0;
+							subFormBack.waitArg_ = 0;
 						}
 					}
 				}
@@ -75,8 +75,8 @@ namespace form
 					{
 						return;
 					}
-					SubForm sf0 = (SubForm)topForm;
-					if (!sf0.IsMenu() && sf0.type_ != type_)
+					SubForm topSubForm = (SubForm)topForm;
+					if (!topSubForm.IsMenu() && topSubForm.type_ != type_)
 					{
 						return;
 					}
@@ -261,10 +261,10 @@ namespace form
 							// 技能
 							if (apdat_.save_.ints[42] != -1)
 							{
-								AbilityData ablilityData = apdat_.abilityData_[apdat_.save_.ints[42]];
+								AbilityData abilityData = apdat_.abilityData_[apdat_.save_.ints[42]];
 								apdat_.DrawSebScale(g, x0, dy - 4, apdat_.resFarm_.seb[33], 0, w0, -1);
 								g.SetColor(Graphics.GetColorOfRGB(255, 255, 255));
-								TextLayout.Draw(LF("10"), g, ablilityData.name_
+								TextLayout.Draw(LF("10"), g, abilityData.name_
 									+ " " + apdat_.save_.ints[43] * 100
 									/ apdat_.save_.ints[44] + "%", x0 + 4, dy, w0 - 8, 12
 									, g.GetColor(), 0, 34);
@@ -1194,12 +1194,12 @@ namespace form
 								y1 += 8;
 								dx2 = ex2 + 34;
 								int drw = dretBox[WNDRET_BOX_RIGHT] - 10 - (ex2 - 2) + 5;
-								int res2 = 49;
+								int tableH = 49;
 								g.SetColor(Graphics.GetColorOfRGB(206, 187, 153));
 								g.DrawRect(ex2 - 5, y1 + 12 + 1, drw - 1 + 2, 16);
 								g.DrawRect(ex2 - 5, y1 + 12 + 1 + 16, drw - 1 + 2, 16);
-								g.DrawRect(ex2 + 32, y1 - 3, 31, res2 - 1);
-								g.DrawRect(ex2 + 32 + 31, y1 - 3, drw - 62, res2 - 1);
+								g.DrawRect(ex2 + 32, y1 - 3, 31, tableH - 1);
+								g.DrawRect(ex2 + 32 + 31, y1 - 3, drw - 62, tableH - 1);
 
 								int tbl0 = model1.specTable_[0];
 								int tbl1 = model1.specTable_[1];
@@ -1348,7 +1348,7 @@ namespace form
 								int dsel = 2;
 								for (int j = 0; j < dsel; j++)
 								{
-									int[] x123 = apdat_.GetEvenlyDivisionArea(dretBox[WNDRET_BOX_LEFT] + 40, dretBox[WNDRET_BOX_RIGHT] - 6, 0, j, dsel);
+									int[] area = apdat_.GetEvenlyDivisionArea(dretBox[WNDRET_BOX_LEFT] + 40, dretBox[WNDRET_BOX_RIGHT] - 6, 0, j, dsel);
 									int ix = -1;
 									int num0 = 0;
 									if (j < model1.useEffectList_.Length)
@@ -1357,28 +1357,28 @@ namespace form
 										num0 = model1.useEffectList_[j][1];
 									}
 									g.SetColor(206, 187, 153);
-									g.DrawRectPoint(x123[0] - 1, y1 - 3, x123[1], y1 + 12 + 2 - 1);
+									g.DrawRectPoint(area[0] - 1, y1 - 3, area[1], y1 + 12 + 2 - 1);
 									if (ix != -1)
 									{
 										int icon = HorseData.GetStatusIcon(ix);
-										apdat_.resCom_.DrawSeb(g, x123[0], y1 - 2, 55, icon);
+										apdat_.resCom_.DrawSeb(g, area[0], y1 - 2, 55, icon);
 										g.SetColor(60, 100, 200);
 										g.DrawString(LF("10,,+1"),
-											HorseData.STATUSNAME_OMIT[ix], x123[0] + 20, y1);
-										dx2 = x123[0] + 20 + 24;
-										int d1 = x123[1] - dx2;
+											HorseData.STATUSNAME_OMIT[ix], area[0] + 20, y1);
+										dx2 = area[0] + 20 + 24;
+										int d1 = area[1] - dx2;
 										int absNum = Math.Abs(num0);
 										int padx = 10;
 										dx2 = dx2 + (d1 / 2) - ((absNum - 1) * padx / 2);
 										for (int k = 0; k < absNum; k++)
 										{
-											int roty = 24;
+											int sebIndex = 24;
 											int frame = 11;
 											if (HorseData.STATUSPARAMS[ix][0] == 1)
 											{
 												frame++;
 											}
-											apdat_.resCom_.DrawSebAnchor(g, dx2, y1, roty, frame, 2);
+											apdat_.resCom_.DrawSebAnchor(g, dx2, y1, sebIndex, frame, 2);
 											dx2 += padx;
 										}
 									}
@@ -1509,23 +1509,23 @@ namespace form
 									int[] idxs = new int[] { 2, 3 };
 									for (int j = 0; j < idxs.Length; j++)
 									{
-										int[] x123 = apdat_.GetEvenlyDivisionArea(dx2, dretBox[WNDRET_BOX_RIGHT] - 10, 12, j, idxs.Length);
+										int[] area = apdat_.GetEvenlyDivisionArea(dx2, dretBox[WNDRET_BOX_RIGHT] - 10, 12, j, idxs.Length);
 										int ix = idxs[j];
 										int icon = HorseData.GetStatusIcon(ix);
 										if (icon != -1)
 										{
-											apdat_.resCom_.DrawSeb(g, x123[0], dy - 1, 55, icon);
+											apdat_.resCom_.DrawSeb(g, area[0], dy - 1, 55, icon);
 										}
 										if (human != null)
 										{
 											if (human.horse_.foal_)
 											{
 												g.SetColor(30, 30, 30);
-												g.DrawString(LF("10,,+1"), "--", x123[1], dy + 1, 4);
+												g.DrawString(LF("10,,+1"), "--", area[1], dy + 1, 4);
 											}
 											else
 											{
-												apdat_.DrawNumImage(g, 60, human.horse_.GetStatus(ix), x123[1], dy + 1, 0, 4);
+												apdat_.DrawNumImage(g, 60, human.horse_.GetStatus(ix), area[1], dy + 1, 0, 4);
 											}
 										}
 									}
